@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AlvaTia;
 using ZalneVo.Shared;
 
 namespace Example
@@ -33,6 +34,16 @@ namespace Example
             Console.WriteLine("Round trip ({0} bytes): order {1}, {2} items", bytes.Length, back.Number, back.Items.Count);
             foreach (OrderItem item in back.Items)
                 Console.WriteLine("  {0}: {1} x{2} [{3}]", item.Shop, item.Product, item.Quantity, string.Join("|", item.Modificators));
+
+            // The first use of LicenseHelper runs the licence check.
+            try
+            {
+                Console.WriteLine("Hardware id: {0}", LicenseHelper.GetHardwareId());
+            }
+            catch (TypeInitializationException e)
+            {
+                Console.WriteLine("Licence refused: {0}", (e.InnerException ?? e).Message);
+            }
         }
     }
 }

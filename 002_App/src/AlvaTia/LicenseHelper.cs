@@ -1,6 +1,8 @@
 #pragma warning disable 1587
 
 using System.ComponentModel;
+using App.Licensing;
+using App.Services;
 
 namespace AlvaTia
 {

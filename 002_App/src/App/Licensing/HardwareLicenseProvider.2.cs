@@ -8,6 +8,39 @@ namespace App.Licensing
 {
 	internal partial class HardwareLicenseProvider : System.ComponentModel.LicenseProvider
 	{
+		// The licence in force, shared by every instance; null while none is.
+		internal static ClientState.EmbeddedResources SharedLicense;
+		private static int eeans06sRM;
+		private static int majorVersion;
+		private static int minorVersion;
+		private static int buildNumber;
+		private static string cpuFingerprint;
+		private static string diskFingerprint;
+		private static string cpuKey;
+		private static string biosFingerprint;
+		private static string macKey;
+		private static string bootKey;
+		private static string fallbackKey;
+		private static string productKey;
+		private static string activeKey;
+		private static int expiryLimit;
+		private static int failureCount;
+		private static string lastError;
+		private static DateTime lastCheckTime;
+		private static DateTime lastRefreshTime;
+		private static System.Threading.Timer refreshTimer;
+		internal static bool isLicensed;
+		private static bool isValidating;
+		private static bool isTrialExpired;
+		private static bool isRefreshing;
+		internal static object syncRoot;
+		private static object fileLock;
+		private static object cachedState;
+		// The bytes of the last licence accepted.
+		internal static byte[] licenseBytes;
+		// The licence this provider accepted last.
+		private ClientState.EmbeddedResources activeLicense;
+
 		private bool TryLoadLicenseFile(ClientState.EmbeddedResources request)
 		{
 			if (request.UserName.Length > 0 && request.UserName.IndexOf(CodeHelpers.CryptoStringHelpers.GetString(-864133739 ^ -864132837)) < 0)
@@ -309,6 +342,43 @@ namespace App.Licensing
 			fileStream.Read(array, 0, array.Length);
 			fileStream.Close();
 			return array;
+		}
+
+		/// <summary>
+		/// Looks for a licence while none is in force: the request names the default file pattern
+		/// and the product key. A licence that is accepted and not invalidated stays in force for
+		/// every later call.
+		/// </summary>
+		public override System.ComponentModel.License GetLicense(System.ComponentModel.LicenseContext context, Type type, object instance, bool allowExceptions)
+		{
+			lock (syncRoot)
+			{
+				if (!isLicensed)
+				{
+					ClientState.EmbeddedResources request = new ClientState.EmbeddedResources();
+					request.UserName = "";
+					request.AutoSave = LicenseService.ProductKey;
+					request.Pages = new ClientState.BigNumber(LicenseService.ProductKey.ExportParameters(false).Modulus);
+					LicenseService.SetHardwareMismatch(false);
+					if (TryLoadLicenseFile(request) && !LicenseService.IsInvalidated(licenseBytes))
+					{
+						SharedLicense = activeLicense;
+						isLicensed = true;
+					}
+				}
+				if (isLicensed)
+				{
+					return SharedLicense;
+				}
+				lastError = LicenseService.HardwareMismatch
+					? "The licence was issued for other hardware."
+					: "No valid licence was found.";
+				if (allowExceptions)
+				{
+					throw new System.ComponentModel.LicenseException(type, instance, lastError);
+				}
+				return null;
+			}
 		}
 
 		public HardwareLicenseProvider()

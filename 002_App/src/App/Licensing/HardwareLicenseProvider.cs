@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Management;
+using App.Services;
 
 namespace App.Licensing
 {
