@@ -222,37 +222,46 @@ internal sealed partial class ClientState
 
 		public static string GetDiskFingerprint(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetBaseBoardSerial(), ClientState.GetCpuId(), ClientState.GetMacAddress(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, null, null, ClientState.GetMacAddress(), null);
 		}
 
 		public static string GetCpuKey(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetBaseBoardSerial(), ClientState.GetProcessorName(), ClientState.GetDiskSerial(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, null, ClientState.GetProcessorName(), null, null);
 		}
 
 		public static string GetBiosFingerprint(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetBaseBoardSerial(), ClientState.GetProcessorId(), ClientState.GetDiskSerial(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, null, ClientState.GetProcessorId(), null, null);
 		}
 
 		public static string GetMacKey(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetBaseBoardSerial(), ClientState.GetCpuId(), ClientState.GetDiskSerial(), ClientState.GetProductUuid()));
+			return IdWith(board, cpu, disk, mac, null, null, null, ClientState.GetProductUuid());
 		}
 
 		public static string GetBootKey(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetShortFingerprint(), ClientState.GetCpuId(), ClientState.GetDiskSerial(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, ClientState.GetShortFingerprint(), null, null, null);
 		}
 
 		public static string GetFallbackKey(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetMachineKey(), ClientState.GetCpuId(), ClientState.GetDiskSerial(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, ClientState.GetMachineKey(), null, null, null);
 		}
 
 		public static string GetProductKey(bool board, bool cpu, bool disk, bool mac)
 		{
-			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, ClientState.GetPnpDeviceId(), ClientState.GetCpuId(), ClientState.GetDiskSerial(), ClientState.GetBiosVersion()));
+			return IdWith(board, cpu, disk, mac, ClientState.GetPnpDeviceId(), null, null, null);
+		}
+
+		/// <summary>
+		/// The machine id with the given component values; a null value is read as
+		/// BuildInventorySummary reads it.
+		/// </summary>
+		private static string IdWith(bool board, bool cpu, bool disk, bool mac, string boardValue, string cpuValue, string diskValue, string macValue)
+		{
+			return FormatId(ClientState.JoinComponents(board, cpu, disk, mac, boardValue ?? ClientState.GetBaseBoardSerial(), cpuValue ?? ClientState.GetCpuId(), diskValue ?? ClientState.GetDiskSerial(), macValue ?? ClientState.GetBiosVersion()));
 		}
 
 		/// <summary>

@@ -27,15 +27,10 @@ namespace App.Services
 		/// </summary>
 		internal static string InvalidationRecordPath;
 
-		private static bool hardwareMismatch;
-
 		/// <summary>
 		/// Whether the last refusal was a hardware mismatch.
 		/// </summary>
-		internal static bool HardwareMismatch
-		{
-			get { return hardwareMismatch; }
-		}
+		internal static bool HardwareMismatch { get; private set; }
 
 		/// <summary>
 		/// The hardware id (Origin) of the licence in force, empty when none is.
@@ -112,7 +107,7 @@ namespace App.Services
 
 		internal static void SetHardwareMismatch(bool value)
 		{
-			hardwareMismatch = value;
+			HardwareMismatch = value;
 		}
 
 		/// <summary>
@@ -142,7 +137,7 @@ namespace App.Services
 			ProductKey = new ClientState.XmlRsa();
 			ProductKey.ImportParameters(parameters);
 			InvalidationRecordPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "App", "invalidated-licences.txt");
-			hardwareMismatch = false;
+			HardwareMismatch = false;
 		}
 	}
 }
