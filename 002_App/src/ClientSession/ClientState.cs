@@ -117,7 +117,9 @@ internal sealed partial class ClientState
 		try
 		{
 			ArrayList arrayList = new ArrayList();
-			ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(-44765117 ^ -44763849)).Get().GetEnumerator();
+			ManagementObjectSearcher keySearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(-44765117 ^ -44763849));
+			ManagementObjectCollection keyCollection = keySearcher.Get();
+			ManagementObjectCollection.ManagementObjectEnumerator enumerator = keyCollection.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
@@ -159,10 +161,13 @@ internal sealed partial class ClientState
 				{
 					enumerator.Dispose();
 				}
+				keyCollection.Dispose();
+				keySearcher.Dispose();
 			}
 			// The second collection is fetched once and re-enumerated for each key, so one query
 			// serves all keys.
-			ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(1061710590 ^ 1061711098)).Get();
+			ManagementObjectSearcher valueSearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(1061710590 ^ 1061711098));
+			ManagementObjectCollection managementObjectCollection = valueSearcher.Get();
 			IEnumerator enumerator2 = arrayList.GetEnumerator();
 			try
 			{
@@ -208,6 +213,8 @@ internal sealed partial class ClientState
 				{
 					disposable.Dispose();
 				}
+				managementObjectCollection.Dispose();
+				valueSearcher.Dispose();
 			}
 		}
 		catch
@@ -231,7 +238,9 @@ internal sealed partial class ClientState
 		try
 		{
 			ArrayList arrayList = new ArrayList();
-			ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(-808942442 ^ -808943134)).Get().GetEnumerator();
+			ManagementObjectSearcher keySearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(-808942442 ^ -808943134));
+			ManagementObjectCollection keyCollection = keySearcher.Get();
+			ManagementObjectCollection.ManagementObjectEnumerator enumerator = keyCollection.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
@@ -278,8 +287,11 @@ internal sealed partial class ClientState
 				{
 					enumerator.Dispose();
 				}
+				keyCollection.Dispose();
+				keySearcher.Dispose();
 			}
-			ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(~-1603373578 ^ 1603374093)).Get();
+			ManagementObjectSearcher valueSearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(~-1603373578 ^ 1603374093));
+			ManagementObjectCollection managementObjectCollection = valueSearcher.Get();
 			IEnumerator enumerator2 = arrayList.GetEnumerator();
 			try
 			{
@@ -321,6 +333,8 @@ internal sealed partial class ClientState
 				{
 					disposable.Dispose();
 				}
+				managementObjectCollection.Dispose();
+				valueSearcher.Dispose();
 			}
 		}
 		catch
@@ -363,7 +377,9 @@ internal sealed partial class ClientState
 		try
 		{
 			ArrayList arrayList = new ArrayList();
-			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(142007065 >> 2 ^ 35500978)).Get().GetEnumerator())
+			using (ManagementObjectSearcher keySearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(142007065 >> 2 ^ 35500978)))
+			using (ManagementObjectCollection keyCollection = keySearcher.Get())
+			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = keyCollection.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -374,7 +390,8 @@ internal sealed partial class ClientState
 					}
 				}
 			}
-			ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(426604378 ^ 426602846)).Get();
+			using (ManagementObjectSearcher valueSearcher = new ManagementObjectSearcher(CodeHelpers.CryptoStringHelpers.fRZg6XjA0g(426604378 ^ 426602846)))
+			using (ManagementObjectCollection managementObjectCollection = valueSearcher.Get())
 			foreach (string text in arrayList)
 			{
 				using (ManagementObjectCollection.ManagementObjectEnumerator enumerator2 = managementObjectCollection.GetEnumerator())
