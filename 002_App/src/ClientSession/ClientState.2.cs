@@ -158,16 +158,7 @@ namespace ClientSession {
 			{
 				if(CachedId.Length>0)return CachedId;
 				try {
-					string summary = ClientState.BuildInventorySummary (true, true, true, false) ;
-					byte[] summaryHash = ClientState.ComputeSha256Bytes (summary) ;
-					ClientState.HashProvider.Reset ( ) ;
-					byte[] providerHash = ClientState.HashProvider.ComputeHash (summary) ;
-					summary = "" ;
-					for ( int i = 0 ; i < providerHash.Length ; i ++ ) summary += providerHash [i] .ToString (CryptoStringHelpers.DecodeString (~1965148477 ^ -1965149582)) ;
-					for ( int j = 0 ; j < summaryHash.Length ; j ++ ) summary += summaryHash [j] .ToString (CryptoStringHelpers.DecodeString (-326093486 ^ -326094366)) ;
-					summary = summary.Substring (0, 20) ;
-					summary = summary.Substring (0, 4) + CryptoStringHelpers.DecodeString (-1497209131 ^ 1250675476 ^ -330716821) + summary.Substring (4, 4) + CryptoStringHelpers.DecodeString (1847143993 ^ 1847143059) + summary.Substring (8, 4) + CryptoStringHelpers.DecodeString (-452476902 ^ -452475728) + summary.Substring (12, 4) + CryptoStringHelpers.DecodeString (-12586186 ^ -1634124901 ^ 1638321159) + summary.Substring (16, 4) ;
-					CachedId = summary ;
+					CachedId = FormatId (ClientState.BuildInventorySummary (true, true, true, false)) ;
 				}
 				catch {
 					CachedId = CryptoStringHelpers.DecodeString (1408759938 ^ 1408757908) ;

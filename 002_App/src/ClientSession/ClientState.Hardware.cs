@@ -303,7 +303,7 @@ internal sealed partial class ClientState
 		}
 
 		/// <summary>
-		/// Formats a component summary as GetMachineId does: its two digests, cut to 20 characters
+		/// Formats a component summary as a machine id: its two digests, cut to 20 characters
 		/// in five groups of four.
 		/// </summary>
 		internal static string FormatId(string summary)
