@@ -48,8 +48,7 @@ namespace AlvaTia
 		{
 			// The four flags select how the identifier is built; changing them changes the value
 			// compared against the licence.
-			string HardwareId = LicenseService.bR71bWMpGY( true, true, true, false );
-			return HardwareId;
+			return LicenseService.bR71bWMpGY( true, true, true, false );
 		}
 		/// <summary>
 		/// Gets the hardware id held by the license.
@@ -58,8 +57,7 @@ namespace AlvaTia
 		public static string GetLicenseHardwareId( )
 		{
 			// Reads the licence's identifier, unlike GetHardwareId, which reads this machine's.
-			string SN = LicenseService.odW1fnbMrb( );
-			return SN;
+			return LicenseService.odW1fnbMrb( );
 		}
 		/// <summary>
 		/// Gets the license hardware id.
@@ -67,8 +65,7 @@ namespace AlvaTia
 		/// <returns>string with the license hardware id</returns>
 		public static string GetLicense_HardwareId( )
 		{
-			string Hardware_id = LicenseService.License_HardwareID;
-			return Hardware_id;
+			return LicenseService.License_HardwareID;
 		}
 		/// <summary>
 		/// Invalidates the license.
@@ -76,8 +73,7 @@ namespace AlvaTia
 		/// <returns>string with InvalidationKey</returns>
 		public static string InvalidateLicense( )
 		{
-			string val = LicenseService.INO1Owc5Hf( );
-			return val;
+			return LicenseService.INO1Owc5Hf( );
 		}
 		/// <summary>
 		/// Reactivates application license.
@@ -86,8 +82,7 @@ namespace AlvaTia
 		/// <returns>Returns TRUE if License was correctly activated</returns>
 		public static bool ReactivateLicense( string code )
 		{
-			bool result = LicenseService.y7G18Lmvp0( code );
-			return result;
+			return LicenseService.y7G18Lmvp0( code );
 		}
 	}
 }
