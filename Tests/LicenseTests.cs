@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void HardwareIdIsTheMachineId()
         {
-            Assert.Equal(ClientState.MachineIdProvider.GetMachineId(), LicenseService.bR71bWMpGY(true, true, true, false));
+            Assert.Equal(ClientState.MachineIdProvider.GetMachineId(), LicenseService.GetHardwareId(true, true, true, false));
         }
 
         [Fact]
@@ -50,7 +50,7 @@ namespace Tests
             LicenseService.InvalidationRecordPath = record;
             try
             {
-                Assert.Equal("", LicenseService.odW1fnbMrb());
+                Assert.Equal("", LicenseService.GetLicenseHardwareId());
                 Assert.Equal("", LicenseService.License_HardwareID);
                 Assert.Equal("", LicenseService.INO1Owc5Hf());
                 Assert.False(File.Exists(record));

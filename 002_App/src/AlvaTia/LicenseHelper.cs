@@ -48,7 +48,7 @@ namespace AlvaTia
 		{
 			// The four flags select how the identifier is built; changing them changes the value
 			// compared against the licence.
-			return LicenseService.bR71bWMpGY( true, true, true, false );
+			return LicenseService.GetHardwareId( true, true, true, false );
 		}
 		/// <summary>
 		/// Gets the hardware id held by the license.
@@ -57,7 +57,7 @@ namespace AlvaTia
 		public static string GetLicenseHardwareId( )
 		{
 			// Reads the licence's identifier, unlike GetHardwareId, which reads this machine's.
-			return LicenseService.odW1fnbMrb( );
+			return LicenseService.GetLicenseHardwareId( );
 		}
 		/// <summary>
 		/// Gets the license hardware id.

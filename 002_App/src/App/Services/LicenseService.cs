@@ -47,12 +47,12 @@ namespace App.Services
 		/// <summary>
 		/// This machine's hardware id for the selected components, in GetMachineId's form.
 		/// </summary>
-		internal static string bR71bWMpGY(bool board, bool cpu, bool disk, bool mac)
+		internal static string GetHardwareId(bool board, bool cpu, bool disk, bool mac)
 		{
 			return ClientState.MachineIdProvider.FormatId(ClientState.BuildInventorySummary(board, cpu, disk, mac));
 		}
 
-		internal static string odW1fnbMrb()
+		internal static string GetLicenseHardwareId()
 		{
 			return License_HardwareID;
 		}
